@@ -1,0 +1,54 @@
+using System;
+using OblaVo.Filters.Conditions;
+
+namespace QPulseWebServices.Core.LookupHelpers
+{
+    /// <summary>
+    /// Resolves lookup paths for DocumentUserDefinedField4, the fourth document user-defined field.
+    /// </summary>
+    public sealed class UserDefinedField4LookupHelper : LookupHelperBase
+    {
+        #region Constructor
+
+        public UserDefinedField4LookupHelper(ILookupValues lookupProvider)
+            : base(lookupProvider)
+        {
+        }
+
+        #endregion Constructor
+
+        #region Variables
+
+        private const string CalculatedPathFieldName = "CalculatedPath";
+        private const string TargetFieldName = "DocumentUserDefinedField4";
+
+        #endregion Variables
+
+        #region ILookupValueHelper Members
+
+        public override string GetCalculatedFieldName()
+        {
+            return CalculatedPathFieldName;
+        }
+
+        public override string GetCalculatedPath(SimpleCondition condition)
+        {
+            // Values[0] must be a boxed int ID, otherwise the cast throws. The result comes only
+            // from the provider.
+            var id = (int)condition.Values[0];
+            return LookupProvider.GetCalculatedPath(condition.FieldName, id);
+        }
+
+        public override string GetFieldName()
+        {
+            return TargetFieldName;
+        }
+
+        public override string GetReferenceListFieldName()
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion ILookupValueHelper Members
+    }
+}
