@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel.Activation;
-using AlsaviaQuality.Filters.Conditions;
-using AlsaviaQuality.Bacchus.BusinessObjects.TrainingCommon;
-using AlsaviaQuality.Bacchus.BusinessObjects.Training;
+using OblaVo.Filters.Conditions;
+using OblaVo.Bacchus.BusinessObjects.TrainingCommon;
+using OblaVo.Bacchus.BusinessObjects.Training;
 using QPulseWebServices.Core.Sessions;
 using QPulseWebServices.Core.Utils;
 using QPulseWebServices.Contracts.Data;
@@ -33,7 +33,7 @@ namespace QPulseWebServices.Services
                 {
                     // Only templates whose IsArchived flag is false are returned.
                     TrainingEventTemplatesList templateList = TrainingEventTemplatesList.GetTrainingEventTemplatesList(
-                        new SimpleCondition("TrainingEventTemplate.IsArchived", AlsaviaQuality.Filters.Conditions.Operator.IsFalse));
+                        new SimpleCondition("TrainingEventTemplate.IsArchived", OblaVo.Filters.Conditions.Operator.IsFalse));
 
                     return TrainingEventTemplateTranslator.ObjectListToContractList(templateList);
                 }
@@ -77,17 +77,17 @@ namespace QPulseWebServices.Services
 
                 using (ServiceSession session = new ServiceSession(token))
                 {
-                    AlsaviaQuality.Bacchus.BusinessObjects.Training.TrainingEvent saved_evt = null;
+                    OblaVo.Bacchus.BusinessObjects.Training.TrainingEvent saved_evt = null;
                     QPulseWebServices.Contracts.Data.TrainingEvent result = null;
                     var brokenRules = new List<QPulseWebServices.Contracts.Data.BrokenRule>();
 
                     var venueResolver = new QPulseWebServices.Core.Utils.ManagedLists.ReferenceListItemResolver();
 
                     // Create the event object
-                    AlsaviaQuality.Bacchus.BusinessObjects.Training.TrainingEvent trainingEvent = AlsaviaQuality.Bacchus.BusinessObjects.Training.TrainingEvent.NewTrainingEvent();
+                    OblaVo.Bacchus.BusinessObjects.Training.TrainingEvent trainingEvent = OblaVo.Bacchus.BusinessObjects.Training.TrainingEvent.NewTrainingEvent();
 
                     // Check they can post this type of event
-                    session.VerifyPermission(AlsaviaQuality.Bacchus.Security.Common.SecurableCommandID.Training_CanAddCompletedEvent, trainingEvent.ExtendedSecurityInfo);
+                    session.VerifyPermission(OblaVo.Bacchus.Security.Common.SecurableCommandID.Training_CanAddCompletedEvent, trainingEvent.ExtendedSecurityInfo);
 
                     // Fill the event object with data from the contract object
                     TrainingEventTranslator tr = new TrainingEventTranslator();
@@ -110,7 +110,7 @@ namespace QPulseWebServices.Services
                         try
                         {
                             // Attempt to save the event
-                            saved_evt = (AlsaviaQuality.Bacchus.BusinessObjects.Training.TrainingEvent)trainingEvent.Save();
+                            saved_evt = (OblaVo.Bacchus.BusinessObjects.Training.TrainingEvent)trainingEvent.Save();
                             // If Save returns null, the caller gets an empty contract event rather
                             // than null.
                             result = saved_evt != null ? tr.ObjectToContract(saved_evt) : new QPulseWebServices.Contracts.Data.TrainingEvent();

@@ -1,13 +1,13 @@
 using System;
 using System.Linq;
 
-using AlsaviaQuality.Filters.Conditions;
-using AlsaviaQuality.CommonInterfaces;
-using AlsaviaQuality.Bacchus.Common.Security;
-using AlsaviaQuality.Bacchus.Security.Common;
+using OblaVo.Filters.Conditions;
+using OblaVo.CommonInterfaces;
+using OblaVo.Bacchus.Common.Security;
+using OblaVo.Bacchus.Security.Common;
 using QPulseWebServices.Core.Utils;
 
-using AlsaviaQuality.Bacchus.BusinessObjects.Common;
+using OblaVo.Bacchus.BusinessObjects.Common;
 using QPulseWebServices.Contracts.Fault;
 
 namespace QPulseWebServices.Core.Sessions
@@ -81,7 +81,7 @@ namespace QPulseWebServices.Core.Sessions
 
             // Register the standard IdentityProvider for the ConditionTranslator
             // This is necessary for constructing conditions, which require a language code
-            AlsaviaQuality.Filters.Conditions.ConditionTranslator.IdentityProvider = IdentityUtils.Instance();
+            OblaVo.Filters.Conditions.ConditionTranslator.IdentityProvider = IdentityUtils.Instance();
             AuthorisationManager.Instance.Refresh();
 
         }
@@ -92,7 +92,7 @@ namespace QPulseWebServices.Core.Sessions
             QPulseWebServices.Core.Utils.Authentication.End(_authenticationSessionID);
             // IdentityProvider is static, so after this no provider remains until the next Init
             // sets one again.
-            AlsaviaQuality.Filters.Conditions.ConditionTranslator.IdentityProvider = null;
+            OblaVo.Filters.Conditions.ConditionTranslator.IdentityProvider = null;
         }
 
         internal void VerifyPermission(SecurableCommandID command, SecurableCommandID[] objectSecurityInfo)
