@@ -132,7 +132,7 @@ namespace QPulseWebServices.Core.Utils.FormLayout
                     //improvement: 30.10.10 - some names appear to be self generated and thus the limit has been increased to 32
                     if (layout.Name.Length > 32)
                     {
-                        layout.Name = layout.Name.Substring (0, 33);
+                        layout.Name = layout.Name.Substring (0, 32);
                     }
                     break;
                 case "TypeName":
