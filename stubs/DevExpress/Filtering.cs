@@ -1,7 +1,6 @@
 // Stand-in for DevExpress.Data.Filtering: the criteria operators the project builds, and the one
 // in-memory evaluator that both the XPO stand-in and the business-tier lists filter with.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
