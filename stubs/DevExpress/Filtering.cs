@@ -57,6 +57,22 @@ namespace DevExpress.Data.Filtering
         public List<CriteriaOperator> Operands { get; }
     }
 
+    /// <summary>
+    /// Fits an object when some item of its collection property fits the condition.
+    /// </summary>
+    public class ContainsOperator : CriteriaOperator
+    {
+        public ContainsOperator(string collectionProperty, CriteriaOperator condition)
+        {
+            CollectionProperty = new OperandProperty(collectionProperty);
+            Condition = condition;
+        }
+
+        public OperandProperty CollectionProperty { get; }
+
+        public CriteriaOperator Condition { get; }
+    }
+
     public class OperandValue : CriteriaOperator
     {
         public OperandValue(object value)
@@ -78,42 +94,61 @@ namespace DevExpress.Data.Filtering
     }
 
     /// <summary>
-    /// Evaluates criteria against plain objects: property paths are read by reflection.
+    /// Evaluates criteria against plain objects: property paths are read by reflection. Inside a
+    /// ContainsOperator, a path that starts with "^." reads the object that holds the collection.
     /// </summary>
     public static class CriteriaEvaluator
     {
+        /// <summary>
+        /// The CustomNonDeterministic functions other than FullTextContains, by name: each is given
+        /// the values of its operands after the name.
+        /// </summary>
+        public static Dictionary<string, Func<object[], object>> CustomFunctions { get; } = new Dictionary<string, Func<object[], object>>();
+
         public static bool Fit(object target, CriteriaOperator criteria)
+        {
+            return Fit(target, criteria, null);
+        }
+
+        private static bool Fit(object target, CriteriaOperator criteria, object parent)
         {
             switch (criteria)
             {
                 case null:
                     return true;
                 case GroupOperator group:
-                    return group.Operands.All(operand => Fit(target, operand));
+                    return group.Operands.All(operand => Fit(target, operand, parent));
                 case BinaryOperator binary:
-                    return Equals(Normalise(Evaluate(target, binary.LeftOperand)), Normalise(Evaluate(target, binary.RightOperand)));
+                    return Equals(Normalise(Evaluate(target, binary.LeftOperand, parent)), Normalise(Evaluate(target, binary.RightOperand, parent)));
+                case ContainsOperator contains:
+                    var items = (System.Collections.IEnumerable)Evaluate(target, contains.CollectionProperty, parent);
+                    return items.Cast<object>().Any(item => Fit(item, contains.Condition, target));
                 default:
-                    return Evaluate(target, criteria) as bool? == true;
+                    return Evaluate(target, criteria, parent) as bool? == true;
             }
         }
 
-        private static object Evaluate(object target, CriteriaOperator operand)
+        private static object Evaluate(object target, CriteriaOperator operand, object parent)
         {
             switch (operand)
             {
                 case OperandValue value:
                     return value.Value;
+                case OperandProperty property when property.PropertyName.StartsWith("^."):
+                    return GetValue(parent, property.PropertyName.Substring(2));
                 case OperandProperty property:
                     return GetValue(target, property.PropertyName);
                 case FunctionOperator function when function.OperatorType == FunctionOperatorType.StartsWith:
-                    var text = Evaluate(target, function.Operands[0]) as string;
-                    var prefix = Evaluate(target, function.Operands[1]) as string;
+                    var text = Evaluate(target, function.Operands[0], parent) as string;
+                    var prefix = Evaluate(target, function.Operands[1], parent) as string;
                     return text != null && !string.IsNullOrEmpty(prefix) && text.StartsWith(prefix, StringComparison.OrdinalIgnoreCase);
-                case FunctionOperator function when Evaluate(target, function.Operands[0]) as string == "FullTextContains":
+                case FunctionOperator function when Evaluate(target, function.Operands[0], parent) as string == "FullTextContains":
                     // Every term of "a AND b" must be in the text.
-                    var content = Evaluate(target, function.Operands[1]) as string ?? string.Empty;
-                    var terms = ((string)Evaluate(target, function.Operands[2])).Split(new[] { " AND " }, StringSplitOptions.None);
+                    var content = Evaluate(target, function.Operands[1], parent) as string ?? string.Empty;
+                    var terms = ((string)Evaluate(target, function.Operands[2], parent)).Split(new[] { " AND " }, StringSplitOptions.None);
                     return terms.All(term => content.IndexOf(term.Trim(), StringComparison.OrdinalIgnoreCase) >= 0);
+                case FunctionOperator function when CustomFunctions.TryGetValue(Evaluate(target, function.Operands[0], parent) as string ?? string.Empty, out var custom):
+                    return custom(function.Operands.Skip(1).Select(o => Evaluate(target, o, parent)).ToArray());
                 default:
                     throw new NotSupportedException("Criteria not supported: " + operand.GetType().Name);
             }

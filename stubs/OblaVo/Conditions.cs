@@ -113,6 +113,11 @@ namespace OblaVo.Filters.Conditions
             CustomiseCriteria(e);
         }
 
+        internal IDictionary<string, string> CollectionPaths()
+        {
+            return GetCollectionPaths();
+        }
+
         protected virtual void TranslatePath(TranslateTargetPathEventArgs e)
         {
             if (GetPropertyPaths().TryGetValue(e.TargetPath, out string path))
@@ -152,7 +157,10 @@ namespace OblaVo.Filters.Conditions
         /// <summary>
         /// The hooked translator maps the field's path below its table; an unmapped field keeps
         /// its whole path. A field with a lookup helper matches the entries under the value's
-        /// calculated path. An empty condition gives null.
+        /// calculated path. When the context and a leading part of the field name, the longest
+        /// one, are a key of the translator's collection paths, the condition matches an object
+        /// when some item of that collection fits; an unmapped path is then the rest of the name.
+        /// An empty condition gives null.
         /// </summary>
         public static CriteriaOperator ToCriteria(Condition condition, string context)
         {
@@ -160,12 +168,22 @@ namespace OblaVo.Filters.Conditions
             if (string.IsNullOrEmpty(simple?.FieldName))
                 return null;
 
-            var relative = string.Join(".", simple.FieldName.Split('.').Skip(1));
+            var parts = simple.FieldName.Split('.');
+            var collections = Translator?.CollectionPaths() ?? new Dictionary<string, string>();
+            var collection = Enumerable.Range(1, parts.Length).Reverse().Select(n => string.Join(".", parts.Take(n)))
+                .FirstOrDefault(part => collections.ContainsKey(context + "." + part));
+            var unmapped = collection == null ? simple.FieldName : simple.FieldName.Substring(collection.Length).TrimStart('.');
+
+            var relative = string.Join(".", parts.Skip(1));
             var target = new TranslateTargetPathEventArgs { TargetPath = relative };
             Translator?.Translate(target);
-            var path = target.TargetPath == relative ? simple.FieldName : target.TargetPath;
+            var comparison = Compare(simple, target.TargetPath == relative ? unmapped : target.TargetPath);
+            return collection == null ? comparison : new ContainsOperator(collections[context + "." + collection], comparison);
+        }
 
-            var helper = condition.LookupValues?.GetHelper(simple.FieldName);
+        private static CriteriaOperator Compare(SimpleCondition simple, string path)
+        {
+            var helper = simple.LookupValues?.GetHelper(simple.FieldName);
             if (helper != null)
                 return new FunctionOperator(FunctionOperatorType.StartsWith, new OperandProperty(path + "." + helper.GetCalculatedFieldName()), new OperandValue(helper.GetCalculatedPath(simple)));
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
 
@@ -20,6 +21,23 @@ namespace OblaVo.Bacchus.Xpo.Common
     {
         private static readonly object Sync = new object();
         private static List<BaseObject> sObjects = new List<BaseObject>();
+
+        /// <summary>
+        /// Serves the database function GetCurrentApprovalCycleID to criteria.
+        /// </summary>
+        static DataStore()
+        {
+            CriteriaEvaluator.CustomFunctions["GetCurrentApprovalCycleID"] = args => GetCurrentApprovalCycleID(Convert.ToInt32(args[0]));
+        }
+
+        /// <summary>
+        /// The ID of the revision's current approval cycle, its highest-ID one, or null when it
+        /// has none.
+        /// </summary>
+        public static int? GetCurrentApprovalCycleID(int revisionId)
+        {
+            return All<OblaVo.Bacchus.BusinessObjects.XPO.Documents.Revision>().Where(r => r.ID == revisionId).SelectMany(r => r.ApprovalCycles).Select(c => (int?)c.ID).Max();
+        }
 
         public static bool IsConnected { get; private set; }
 
@@ -205,6 +223,23 @@ namespace OblaVo.Bacchus.BusinessObjects.XPO.Documents
         public DocumentUserDefinedField3 UserDefinedField3 { get; set; }
 
         public DocumentUserDefinedField4 UserDefinedField4 { get; set; }
+
+        public DocumentNote[] Notes { get; set; } = new DocumentNote[0];
+    }
+
+    public class DocumentNote : BaseObject
+    {
+        public string NoteText { get; set; }
+    }
+
+    public class ApprovalCycle : BaseObject { }
+
+    /// <summary>
+    /// A file attached to a revision; the full-text search reads its text.
+    /// </summary>
+    public class RevisionAttachmentItem : BaseObject
+    {
+        public string FileData { get; set; }
     }
 
     public class Revision : BaseObject
@@ -215,9 +250,8 @@ namespace OblaVo.Bacchus.BusinessObjects.XPO.Documents
 
         public Document Document { get; set; }
 
-        /// <summary>
-        /// The text of the revision's attachment, which the full-text search reads.
-        /// </summary>
-        public string FileData { get; set; }
+        public ApprovalCycle[] ApprovalCycles { get; set; } = new ApprovalCycle[0];
+
+        public RevisionAttachmentItem[] AttachmentItems { get; set; } = new RevisionAttachmentItem[0];
     }
 }

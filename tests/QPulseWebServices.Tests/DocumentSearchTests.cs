@@ -18,7 +18,8 @@ namespace QPulseWebServices.Tests
 {
     /// <summary>
     /// The document search helpers over the stand-in store: revisions 1 and 2 belong to document
-    /// DOC-001 (Quality, a procedure), revision 3 to DOC-002 (Sales, a form).
+    /// DOC-001 (Quality, a procedure), revision 3 to DOC-002 (Sales, a form), which holds the note
+    /// "Review due". Revision 1 has approval cycles 1 and 2, revision 3 cycle 3.
     /// </summary>
     public class DocumentSearchTests
     {
@@ -35,12 +36,13 @@ namespace QPulseWebServices.Tests
             var supplier = new Supplier { CalculatedPath = "Parts Ltd" };
             var north = new DocumentUserDefinedField1 { CalculatedPath = @"Region\North" };
             var doc1 = new Document { Number = "DOC-001", Department = quality, DocumentType = procedure, Customer = customer, UserDefinedField1 = north };
-            var doc2 = new Document { Number = "DOC-002", Department = sales, DocumentType = form, Supplier = supplier };
+            doc1.Notes = new[] { new DocumentNote { NoteText = "Approved" } };
+            var doc2 = new Document { Number = "DOC-002", Department = sales, DocumentType = form, Supplier = supplier, Notes = new[] { new DocumentNote { NoteText = "Review due" } } };
             foreach (BaseObject entity in new BaseObject[] { quality, sales, procedure, form, customer, supplier, north, doc1, doc2 })
                 DataStore.Add(entity);
-            DataStore.Add(new Revision { Title = "Fire procedure", StatusID = 2, Document = doc1, FileData = "fire exit route and assembly point" });
-            DataStore.Add(new Revision { Title = "Old fire procedure", StatusID = 4, Document = doc1, FileData = "fire exit" });
-            DataStore.Add(new Revision { Title = "Order form", StatusID = 2, Document = doc2, FileData = "order form" });
+            DataStore.Add(new Revision { Title = "Fire procedure", StatusID = 2, Document = doc1, ApprovalCycles = new[] { new ApprovalCycle { ID = 1 }, new ApprovalCycle { ID = 2 } }, AttachmentItems = Attachments("cover sheet", "fire exit route and assembly point") });
+            DataStore.Add(new Revision { Title = "Old fire procedure", StatusID = 4, Document = doc1, AttachmentItems = Attachments("fire exit") });
+            DataStore.Add(new Revision { Title = "Order form", StatusID = 2, Document = doc2, ApprovalCycles = new[] { new ApprovalCycle { ID = 3 } }, AttachmentItems = Attachments("order form") });
             DataStore.Add(new ObjectPermission { UserID = 1, ObjectType = SecurableObjectType.Document, ObjectID = 1, Commands = new[] { SecurableCommandID.Document_CanView } });
         }
 
@@ -65,12 +67,17 @@ namespace QPulseWebServices.Tests
         [InlineData("Document.UserDefinedField1", 1, new[] { 1, 2 })]
         [InlineData("Document.Revision.RevisionAttachmentItem.FileData", "exit  point", new[] { 1 })]
         [InlineData("Document.Revision.RevisionAttachmentItem.FileData", "exit form", new int[0])]
+        [InlineData("Document.DocumentNote.NoteText", "Review due", new[] { 3 })]
+        [InlineData("Document.Revision.ApprovalCycle", 2, new[] { 1 })]
         public void Search_TranslatesConditions(string field, object value, int[] expected)
         {
-            using (var helper = new DocumentXpoCollectionHelper(XpoApiSessionHelper.CreateSession()))
-            {
-                Assert.Equal(expected, Ids(helper.Search(new SimpleCondition(field, Operator.Equal, value))));
-            }
+            Assert.Equal(expected, SearchBoth(new SimpleCondition(field, Operator.Equal, value)));
+        }
+
+        [Fact]
+        public void Search_ByCurrentApprovalCycleLeavesOutRevisionsWithoutOne()
+        {
+            Assert.Equal(new[] { 1, 3 }, SearchBoth(new SimpleCondition("Document.Revision.ApprovalCycle.ID", Operator.Equal, new Field("dbo.GetCurrentApprovalCycleID({0})"))));
         }
 
         [Fact]
@@ -150,6 +157,25 @@ namespace QPulseWebServices.Tests
         private static int[] Ids(IEnumerable<Revision> revisions)
         {
             return revisions.Select(r => r.ID).ToArray();
+        }
+
+        /// <summary>
+        /// The IDs that both helpers find, once they agree.
+        /// </summary>
+        private static int[] SearchBoth(SimpleCondition condition)
+        {
+            using (var full = new DocumentXpoCollectionHelper(XpoApiSessionHelper.CreateSession()))
+            using (var summary = new DocumentSummaryXpoCollectionHelper(XpoApiSessionHelper.CreateSession()))
+            {
+                var ids = Ids(full.Search(condition));
+                Assert.Equal(ids, Ids(summary.Search(condition)));
+                return ids;
+            }
+        }
+
+        private static RevisionAttachmentItem[] Attachments(params string[] texts)
+        {
+            return texts.Select(text => new RevisionAttachmentItem { FileData = text }).ToArray();
         }
 
         private static object[] Operands(FunctionOperator function)
