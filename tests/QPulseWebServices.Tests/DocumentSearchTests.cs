@@ -35,8 +35,7 @@ namespace QPulseWebServices.Tests
             var customer = new Customer { CalculatedPath = "Acme" };
             var supplier = new Supplier { CalculatedPath = "Parts Ltd" };
             var north = new DocumentUserDefinedField1 { CalculatedPath = @"Region\North" };
-            var doc1 = new Document { Number = "DOC-001", Department = quality, DocumentType = procedure, Customer = customer, UserDefinedField1 = north };
-            doc1.Notes = new[] { new DocumentNote { NoteText = "Approved" } };
+            var doc1 = new Document { Number = "DOC-001", Department = quality, DocumentType = procedure, Customer = customer, UserDefinedField1 = north, Notes = new[] { new DocumentNote { NoteText = "Approved" } } };
             var doc2 = new Document { Number = "DOC-002", Department = sales, DocumentType = form, Supplier = supplier, Notes = new[] { new DocumentNote { NoteText = "Review due" } } };
             foreach (BaseObject entity in new BaseObject[] { quality, sales, procedure, form, customer, supplier, north, doc1, doc2 })
                 DataStore.Add(entity);
