@@ -100,10 +100,14 @@ namespace DevExpress.Data.Filtering
     public static class CriteriaEvaluator
     {
         /// <summary>
-        /// The CustomNonDeterministic functions other than FullTextContains, by name: each is given
-        /// the values of its operands after the name.
+        /// The CustomNonDeterministic functions by name: each is given the values of its operands
+        /// after the name. FullTextContains needs every term of "a AND b" in the text.
         /// </summary>
-        public static Dictionary<string, Func<object[], object>> CustomFunctions { get; } = new Dictionary<string, Func<object[], object>>();
+        public static Dictionary<string, Func<object[], object>> CustomFunctions { get; } = new Dictionary<string, Func<object[], object>>
+        {
+            ["FullTextContains"] = args => ((string)args[1]).Split(new[] { " AND " }, StringSplitOptions.None)
+                .All(term => (args[0] as string ?? string.Empty).IndexOf(term.Trim(), StringComparison.OrdinalIgnoreCase) >= 0)
+        };
 
         public static bool Fit(object target, CriteriaOperator criteria)
         {
@@ -142,11 +146,6 @@ namespace DevExpress.Data.Filtering
                     var text = Evaluate(target, function.Operands[0], parent) as string;
                     var prefix = Evaluate(target, function.Operands[1], parent) as string;
                     return text != null && !string.IsNullOrEmpty(prefix) && text.StartsWith(prefix, StringComparison.OrdinalIgnoreCase);
-                case FunctionOperator function when Evaluate(target, function.Operands[0], parent) as string == "FullTextContains":
-                    // Every term of "a AND b" must be in the text.
-                    var content = Evaluate(target, function.Operands[1], parent) as string ?? string.Empty;
-                    var terms = ((string)Evaluate(target, function.Operands[2], parent)).Split(new[] { " AND " }, StringSplitOptions.None);
-                    return terms.All(term => content.IndexOf(term.Trim(), StringComparison.OrdinalIgnoreCase) >= 0);
                 case FunctionOperator function when CustomFunctions.TryGetValue(Evaluate(target, function.Operands[0], parent) as string ?? string.Empty, out var custom):
                     return custom(function.Operands.Skip(1).Select(o => Evaluate(target, o, parent)).ToArray());
                 default:
