@@ -5,6 +5,7 @@ using System.ServiceModel.Channels;
 using System.Xml;
 using OblaVo.Bacchus.Security.Common;
 using OblaVo.Bacchus.Xpo.Common;
+using OblaVo.Filters.Conditions;
 using QPulseWebServices.Contracts.Fault;
 using QPulseWebServices.Core.ExceptionHandling;
 using QPulseWebServices.Core.Sessions;
@@ -56,6 +57,17 @@ namespace QPulseWebServices.Tests
                 var fault = Assert.Throws<FaultException<ServiceFault>>(() => new ServiceSession(token, ignoreExpired));
                 Assert.Equal(ServiceFaultCode.Authentication_CouldNotAuthenticateUser, fault.Detail.FaultCode);
             }
+        }
+
+        [Fact]
+        public void EndingASessionLeavesTheIdentityProviderToTheSessionsStillOpen()
+        {
+            using (new ServiceSession("QPulse|QPulse|alice|secret"))
+            {
+                new ServiceSession("Anonymous|QPulse").Dispose();
+                Assert.NotNull(ConditionTranslator.IdentityProvider);
+            }
+            Assert.Null(ConditionTranslator.IdentityProvider);
         }
 
         [Fact]

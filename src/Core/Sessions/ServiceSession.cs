@@ -14,11 +14,14 @@ namespace QPulseWebServices.Core.Sessions
 {
     /// <summary>
     /// Holds one business-tier authentication session for a single call. Meant for a using block:
-    /// Dispose ends the session and clears the static ConditionTranslator identity provider that
-    /// Init sets.
+    /// Dispose ends the session, and the last open session that Init gave the static
+    /// ConditionTranslator identity provider clears it.
     /// </summary>
     internal class ServiceSession : IDisposable
     {
+        private static readonly object identityProviderSync = new object();
+        private static int identityProviderSessions = 0;
+        private bool _identityProviderRegistered = false;
         private bool _ignoreExpired = false;
         private string _authenticationSessionID = string.Empty;
 
@@ -81,7 +84,12 @@ namespace QPulseWebServices.Core.Sessions
 
             // Register the standard IdentityProvider for the ConditionTranslator
             // This is necessary for constructing conditions, which require a language code
-            OblaVo.Filters.Conditions.ConditionTranslator.IdentityProvider = IdentityUtils.Instance();
+            lock (identityProviderSync)
+            {
+                identityProviderSessions++;
+                _identityProviderRegistered = true;
+                OblaVo.Filters.Conditions.ConditionTranslator.IdentityProvider = IdentityUtils.Instance();
+            }
             AuthorisationManager.Instance.Refresh();
 
         }
@@ -90,9 +98,13 @@ namespace QPulseWebServices.Core.Sessions
         {
             // We end the QPulse authentication session with the business logic tier
             QPulseWebServices.Core.Utils.Authentication.End(_authenticationSessionID);
-            // IdentityProvider is static, so after this no provider remains until the next Init
-            // sets one again.
-            OblaVo.Filters.Conditions.ConditionTranslator.IdentityProvider = null;
+            // IdentityProvider is static and shared by the calls that run at once, so only the
+            // last session that registered it clears it.
+            lock (identityProviderSync)
+            {
+                if (_identityProviderRegistered && --identityProviderSessions == 0)
+                    OblaVo.Filters.Conditions.ConditionTranslator.IdentityProvider = null;
+            }
         }
 
         internal void VerifyPermission(SecurableCommandID command, SecurableCommandID[] objectSecurityInfo)
