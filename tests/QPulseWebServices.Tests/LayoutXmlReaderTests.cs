@@ -36,6 +36,14 @@ namespace QPulseWebServices.Tests
                 (c.TypeName, c.X, c.Y, c.Caption, c.TextVisible, c.ParentName, c.ExpandButtonVisible, c.Expanded));
         }
 
+        [Fact]
+        public void ParseXml_AcceptsAnXmlDeclarationBeforeTheRoot()
+        {
+            string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + Root + "<property name=\"Items\"><property name=\"Item1\" iskey=\"true\">"
+                + Prop("Name", "group1") + "</property></property></XtraSerializer>";
+            Assert.Equal("group1", LayoutXmlReader.ParseXml(xml)[0].Name);
+        }
+
         [Theory]
         [InlineData("<Layout version=\"1.0\" application=\"DataLayoutControl\" />")]
         [InlineData("<XtraSerializer version=\"2.0\" application=\"DataLayoutControl\" />")]

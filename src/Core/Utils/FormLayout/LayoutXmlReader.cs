@@ -165,9 +165,8 @@ namespace QPulseWebServices.Core.Utils.FormLayout
         private static Point ParseCoordinates (string coords)
         {
             Point p = new Point ();
-            // The groups capture digits only, so a minus sign is dropped. For example,
-            // "{X=-5,Y=12}" becomes (5, 12).
-            string pattern = string.Format ("X=(?<{0}>[0-9]+).*Y=(?<{1}>[0-9]+)", "XCOORD", "YCOORD");
+            // The groups capture an optional minus sign, so "{X=-5,Y=12}" becomes (-5, 12).
+            string pattern = string.Format ("X=(?<{0}>-?[0-9]+).*Y=(?<{1}>-?[0-9]+)", "XCOORD", "YCOORD");
             Match m = Regex.Match (coords, pattern);
 
             if (m.Success)
@@ -191,7 +190,8 @@ namespace QPulseWebServices.Core.Utils.FormLayout
 
             try
             {
-                reader.Read ();
+                // MoveToContent steps over an XML declaration before the root element.
+                reader.MoveToContent ();
                 valid = (reader.Name == "XtraSerializer"); //application name
 
                 // The check depends on attribute order: version must be the first attribute and
