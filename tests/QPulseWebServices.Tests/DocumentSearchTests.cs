@@ -134,6 +134,8 @@ namespace QPulseWebServices.Tests
             var fullText = translator.Customise(new SimpleCondition("Document.Revision.RevisionAttachmentItem.FileData", Operator.Equal, " abc def "));
             Assert.True(fullText.ReplaceWholeExpression);
             Assert.Equal(new object[] { "FullTextContains", "FileData", "abc AND def" }, Operands((FunctionOperator)fullText.Criteria));
+            var spaced = translator.Customise(new SimpleCondition("Document.Revision.RevisionAttachmentItem.FileData", Operator.Equal, "abc   def"));
+            Assert.Equal(new object[] { "FullTextContains", "FileData", "abc AND def" }, Operands((FunctionOperator)spaced.Criteria));
             Assert.Null(translator.Customise(new SimpleCondition("Document.Revision.RevisionAttachmentItem.FileData", Operator.Equal, "abc", "def")).Criteria);
 
             var cycle = translator.Customise(new SimpleCondition("Document.Revision.ApprovalCycle.ID", Operator.Equal, new Field("dbo.GetCurrentApprovalCycleID({0})")));

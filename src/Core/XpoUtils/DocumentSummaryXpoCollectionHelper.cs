@@ -114,9 +114,8 @@ namespace QPulseWebServices.Core.XpoUtils
                 if (e.SourceCondition.Values.Count == 1 && e.SourceCondition.Values[0] is string)
                 {
                     string tempCondition = e.SourceCondition.Values[0] as string;
-                    // Every space becomes AND, so "abc def" is sent as "abc AND def". Two spaces
-                    // in a row produce an empty term between the ANDs.
-                    tempCondition = tempCondition.Trim().Replace(" ", " AND ");
+                    // Every run of spaces becomes AND, so "abc  def" is sent as "abc AND def".
+                    tempCondition = string.Join(" AND ", tempCondition.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
                     /* Execute a function to avoid issues with special characters that throw xpo 
                      * into believing that it is a full text expression when it is not.
                      * For example, the search value "abc.007" would be treated as a full text search with XPO.
