@@ -44,7 +44,7 @@ namespace QPulseWebServices.Services
         {
             using (new PerformanceCounterHelper("Training.GetOutstandingRequirements", 2))
             {
-                ParameterValidation.ValidateParams(new List<object> { token }, new List<string> { "token" });
+                ParameterValidation.ValidateParams(new List<object> { token, courseIDs }, new List<string> { "token", "courseIDs" });
 
                 using (new ServiceSession(token))
                 {

@@ -104,7 +104,7 @@ namespace QPulseWebServices.Tests
             Assert.Equal(ServiceFaultCode.Authentication_CouldNotAuthenticateUser, FaultCodeOf(() => client.GetCourses("QPulse|QPulse|carol|old")));
             Assert.Equal(ServiceFaultCode.Parameter_Missing, FaultCodeOf(() => client.GetCourses(null)));
             Assert.Equal(ServiceFaultCode.Parameter_Missing, FaultCodeOf(() => client.AddCompletedEvent("QPulse|QPulse|alice|secret", null)));
-            Assert.Equal(ServiceFaultCode.GeneralFault_UnhandledException, FaultCodeOf(() => client.GetOutstandingRequirements("QPulse|QPulse|alice|secret", null)));
+            Assert.Equal(ServiceFaultCode.Parameter_Missing, FaultCodeOf(() => client.GetOutstandingRequirements("QPulse|QPulse|alice|secret", null)));
         }
 
         private static ServiceFaultCode FaultCodeOf(Action call)
