@@ -115,7 +115,7 @@ namespace QPulseWebServices.Core.XpoUtils
                 {
                     string tempCondition = e.SourceCondition.Values[0] as string;
                     // Every run of spaces becomes AND, so "abc  def" is sent as "abc AND def".
-                    tempCondition = string.Join(" AND ", tempCondition.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+                    tempCondition = string.Join(" AND ", tempCondition.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
                     /* Execute a function to avoid issues with special characters that throw xpo 
                      * into believing that it is a full text expression when it is not.
                      * For example, the search value "abc.007" would be treated as a full text search with XPO.
