@@ -52,27 +52,27 @@ namespace QPulseWebServices.Core.XpoUtils
 
         public IEnumerable<T> Search(CriteriaOperator criteria)
         {
-            return Search(criteria, (Condition)null, (SortingCollection)null);
+            return Search(criteria, null, null);
         }
 
         public IEnumerable<T> Search(CriteriaOperator criteria, SortingCollection sortInfo)
         {
-            return Search(criteria, (Condition)null, sortInfo);
+            return Search(criteria, null, sortInfo);
         }
 
         public IEnumerable<T> Search(Condition condition)
         {
-            return Search((CriteriaOperator)null, condition);
+            return Search(null, condition);
         }
 
         public IEnumerable<T> Search(Condition condition, SortingCollection sortInfo)
         {
-            return Search((CriteriaOperator)null, condition, sortInfo);
+            return Search(null, condition, sortInfo);
         }
 
         public IEnumerable<T> Search(CriteriaOperator xpoCriteria, Condition condition)
         {
-            return Search(xpoCriteria, condition, (SortingCollection)null);
+            return Search(xpoCriteria, condition, null);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace QPulseWebServices.Core.XpoUtils
             var results = new XPCollection<T>(mSession, CollectionCriteria, XpoSortInfo != null ? XpoSortInfo.ToArray() : null);
 
             var prefetchPaths = GetPrefetchPaths();
-            if ((prefetchPaths.Any()))
+            if (prefetchPaths.Any())
                 results.PreFetch(prefetchPaths);
 
             // Loading before the permission pass means every loaded object gets a security cache
