@@ -20,7 +20,7 @@ namespace QPulseWebServices.Services
         {
             get
             {
-                if (!(resourceMan is object))
+                if (object.ReferenceEquals(resourceMan, null))
                 {
                     var temp = new global::System.Resources.ResourceManager("QPulseWebServices.Services.WebServicesResource", typeof(WebServicesResource).Assembly);
                     resourceMan = temp;

@@ -20,7 +20,7 @@ namespace QPulseWebServices.Core.Resources
         {
             get
             {
-                if (!(resourceMan is object))
+                if (object.ReferenceEquals(resourceMan, null))
                 {
                     var temp = new global::System.Resources.ResourceManager("QPulseWebServices.Core.Resources.ErrorStrings", typeof(ErrorStrings).Assembly);
                     resourceMan = temp;
